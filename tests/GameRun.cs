@@ -14,9 +14,11 @@ sealed class GameRun : IDisposable
     public readonly string Data;
     public readonly List<string> Output = new List<string>();
     private readonly Process process;
+    private readonly bool ownsData;
 
     public GameRun(string data = null)
     {
+        ownsData = data == null;
         Data = data ?? Path.Combine(Path.GetTempPath(), "tower-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(Data, "tmp"));
         ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
@@ -158,6 +160,10 @@ sealed class GameRun : IDisposable
         if (!process.WaitForExit(10000))
         {
             process.Kill();
+        }
+        if (ownsData)
+        {
+            Directory.Delete(Data, true);
         }
     }
 }

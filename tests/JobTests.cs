@@ -405,16 +405,14 @@ public class RoundEndJobs
     [Fact]
     public void Job20_ASecondLaunchShowsTheSavedRecords()
     {
-        string data;
-        using (GameRun first = new GameRun())
-        {
-            data = first.Data;
-            Seen.GiveUp(first, 1);
-            first.Send("click RainbowUI/Rainbow3/RainbowNameUI");
-            first.Send("type Ann");
-            first.Send("click RankUI/InputUI/Input/InputButton");
-        }
-        using GameRun game = new GameRun(data);
+        using GameRun first = new GameRun();
+        Seen.GiveUp(first, 1);
+        first.Send("click RainbowUI/Rainbow3/RainbowNameUI");
+        first.Send("type Ann");
+        first.Send("click RankUI/InputUI/Input/InputButton");
+        first.Send("back");
+        first.Send("back");
+        using GameRun game = new GameRun(first.Data);
         game.Send("wait 2");
         Assert.Equal("最佳:1m", Seen.Text(game.Show(), "MenuUI/MenuBestScoreImage/MenuHistoryhigh"));
         game.Send("click MenuUI/MenuRankUI");

@@ -116,16 +116,22 @@ public class FSMSystemTests
 /// <summary>
 /// RecordData on a data folder of its own (persistentDataPath follows XDG_DATA_HOME).
 /// </summary>
-public class RecordDataTests
+public class RecordDataTests : IDisposable
 {
+    private readonly string data;
     private readonly string folder;
 
     public RecordDataTests()
     {
-        string data = Path.Combine(Path.GetTempPath(), "tower-rules-" + Guid.NewGuid().ToString("N"));
+        data = Path.Combine(Path.GetTempPath(), "tower-rules-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
         folder = Path.Combine(data, "RainbowTower");
         Directory.CreateDirectory(folder);
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(data, true);
     }
 
     private static RecordData Load()

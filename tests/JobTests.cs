@@ -5,7 +5,8 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 20 of shared/JOBS.md, each in its own run of the example, as a player types them.
+/// Reads what the example's show printed, and plays the common openings of the jobs below:
+/// jobs 1 to 20 of shared/JOBS.md, each in its own run of the example, as a player types them.
 /// </summary>
 static class Seen
 {
@@ -325,7 +326,7 @@ public class RoundEndJobs
         game.Send("click GameOverUI/GameOverRainbowUI");
         List<string> show = game.Show();
         Assert.NotEmpty(GameRun.Bricks(show, "rainbow from"));
-        Assert.Empty(GameRun.Bricks(show, "settled").Where(b => b.Length == 7));
+        Assert.DoesNotContain(GameRun.Bricks(show, "settled"), b => b.Length == 7);
         Assert.Equal(new[] { "HistoryHighScore=1", "NumbersGame=1" }, File.ReadAllLines(game.SaveFile("PlayerPrefs.txt")));
         game.Send("wait 1.5");
         show = game.Show();

@@ -16,7 +16,7 @@ public class BannerAds : MonoBehaviour
     void Start()
     {
         //加载Monetairzation模块
-        Advertisement.Initialize(gameID, true);
+        Advertisement.Initialize(gameID, testMode);
         StartCoroutine(ShowBannerWhenReady());
     }
 

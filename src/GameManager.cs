@@ -39,10 +39,9 @@ public class GameManager : MonoBehaviour {
 
     private float OriginalTargenLineOfX;
     /// <summary>
-    /// Target line y is stored as the goal height plus 0.125, matching the offset in
-    /// MoveTargetLineOfY.
+    /// Target line y is stored as the goal height; MoveTargetLineOfY adds the 0.125 offset.
     /// </summary>
-    private float OriginalTargenLineOfY =5.125f;
+    private float OriginalTargenLineOfY =5f;
     //记录目标线的纵坐标
     private float OriginaltargetLinOfY = 5;
 

@@ -67,6 +67,7 @@ public class PlantManager : MonoBehaviour
                     // buttons does not drag the paddle.
                     if (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
                     {
+                        isFirstMove = true;
                         return;
                     }
                     //鼠标移动角色

@@ -84,10 +84,13 @@ public class RecordData : MonoBehaviour
         FileInfo info = new FileInfo(Application.persistentDataPath + "/newRankjson.txt");
         if (!info.Exists)
         {
-            // Creates the empty file, but the writer it returns is never closed, leaving the
-            // handle open until collected.
-            info.CreateText();
+            // Creates the empty file and closes the writer it returns.
+            info.CreateText().Close();
             WWW www = new WWW("jar:file://" + Application.dataPath + "!/assets/oldRankjson.txt");
+            // The request loads in the background; its bytes stay empty until it is done.
+            while (!www.isDone)
+            {
+            }
             // Skips the first three bytes, the UTF-8 byte order mark; a file shorter than three
             // bytes would throw.
             string[] strs = Encoding.UTF8.GetString(www.bytes, 3, www.bytes.Length - 3).Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
@@ -168,6 +171,7 @@ public class RecordData : MonoBehaviour
         {
             sw.WriteLine(JsonUtility.ToJson(scoreList[i]));
         }
+        lastRankScore = scoreList[scoreList.Count - 1].score;
 
         sw.Close();
 

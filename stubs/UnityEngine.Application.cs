@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's application, files and data API (UnityEngine): Application's
 // folders and Quit, PlayerPrefs kept in a file, JsonUtility over public fields, WWW reading the
-// package's bundled files from the program's folder, and Texture2D encoding a real PNG.
+// package's bundled files from the program's folder in the background, and Texture2D encoding a
+// real PNG.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +9,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -105,24 +107,27 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Reads "jar:file://ARCHIVE!/ENTRY": the bytes of ENTRY in the program's folder.
+    /// Reads "jar:file://ARCHIVE!/ENTRY": the bytes of ENTRY in the program's folder, loaded in the
+    /// background from the moment it is made; bytes is empty until isDone.
     /// </summary>
     public class WWW
     {
-        private readonly string url;
+        private readonly Task<byte[]> load;
 
         public WWW(string url)
         {
-            this.url = url;
+            string entry = url.Substring(url.IndexOf("!/", StringComparison.Ordinal) + 2);
+            load = Task.Run(() => File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, entry)));
+        }
+
+        public bool isDone
+        {
+            get { return load.IsCompleted; }
         }
 
         public byte[] bytes
         {
-            get
-            {
-                string entry = url.Substring(url.IndexOf("!/", StringComparison.Ordinal) + 2);
-                return File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, entry));
-            }
+            get { return isDone ? load.Result : new byte[0]; }
         }
     }
 

@@ -81,6 +81,7 @@ public class MenuJobs
         Assert.Equal(900, Seen.Y(show, "MenuUI/MenuNameUI"));
         Assert.True(Seen.Has(show, "audio 0: menu music volume 1 playing enabled"));
         Assert.Contains("Banner shown: TJZBanner", game.Output);
+        Assert.Contains("Advertisement initialized: YOUR_UNITY_ADS_GAME_ID", game.Output);
         float bob = Seen.Y(show, "MenuUI/MenuStartUI");
         game.Send("wait 1");
         float later = Seen.Y(game.Show(), "MenuUI/MenuStartUI");
@@ -338,6 +339,25 @@ public class RoundEndJobs
         Assert.Equal("1", Seen.Text(show, "RainbowUI/Rainbow3/RainbowCurrentScore/CurrentScore"));
         Assert.True(Seen.Has(show, "RainbowUI/Rainbow3/RainbowNameUI at 0,100 scale 1"));
         Assert.True(Seen.Has(show, "audio 0: menu music volume 1 playing"));
+    }
+
+    [Fact]
+    public void Job09_AfterASaveTheNameButtonMeasuresTheRoundAgainstTheNewLastPlace()
+    {
+        using GameRun first = new GameRun();
+        first.Send("back");
+        first.Send("back");
+        File.WriteAllLines(first.SaveFile("newRankjson.txt"), Enumerable.Repeat("{\"name\":\"p\",\"score\":5}", 6).Append("{\"name\":\"z\",\"score\":0}"));
+        using GameRun game = new GameRun(first.Data);
+        Seen.GiveUp(game, 1);
+        game.Send("wait 0.5");
+        Assert.True(Seen.Has(game.Show(), "RainbowUI/Rainbow3/RainbowNameUI at 0,100 scale 1"));
+        game.Send("click RainbowUI/Rainbow1/RainbowGoHomeUI");
+        Assert.Equal("{\"name\":\"彩虹宝宝\",\"score\":1}", File.ReadAllLines(game.SaveFile("newRankjson.txt"))[6]);
+        Seen.GiveUp(game, 0);
+        List<string> show = game.Show();
+        Assert.Equal("0", Seen.Text(show, "RainbowUI/Rainbow3/RainbowCurrentScore/CurrentScore"));
+        Assert.Contains("    RainbowUI/Rainbow3/RainbowNameUI at 0,100 scale 0", show);
     }
 
     [Fact]

@@ -16,16 +16,14 @@ public class AdmobRewardAds : MonoBehaviour
     public void Start()
     {
 
-        string adUnitId;
-
         // This string is passed to MobileAds.Initialize, while the rewarded unit id is set
         // separately in RequestRewardBasedVideo.
-        adUnitId = "YOUR_ADMOB_APP_ID";
+        string appId = "YOUR_ADMOB_APP_ID";
 
         // Initialize the Google Mobile Ads SDK.
 
 
-        MobileAds.Initialize(adUnitId);
+        MobileAds.Initialize(appId);
         // Get singleton reward based video ad reference.
         this.rewardBasedVideo = RewardBasedVideoAd.Instance;
 
@@ -56,8 +54,7 @@ public class AdmobRewardAds : MonoBehaviour
     private void RequestRewardBasedVideo()
     {
         // Create an empty ad request.
-        string adUnitId;
-        adUnitId = "YOUR_ADMOB_REWARDED_AD_UNIT_ID";
+        string adUnitId = "YOUR_ADMOB_REWARDED_AD_UNIT_ID";
         AdRequest request = new AdRequest.Builder().Build();
 
         // Load the rewarded video ad with the request.

@@ -58,8 +58,7 @@ public class CameraManager : MonoBehaviour {
     {
         if (kv.Key.Equals("HighScore"))
         {
-            float s = (float)kv.Value;
-            currentHighScore = s;
+            currentHighScore = (float)kv.Value;
             
             float increse = currentHighScore - lastHighScore;
             if (increse > 0)

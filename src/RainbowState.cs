@@ -79,7 +79,7 @@ public class RainbowState : FSMState
         yield return new WaitForSeconds(3);
         ctr.view.ShowRainbowUI();
 
-        ctr.targetLine.transform.localPosition = new Vector3(0, 10f, 0f + 15f);//层级
+        ctr.targetLine.transform.localPosition = new Vector3(0, 10, 15);//层级
         // Needs the round's score shown on screen, since it parses that text as the current score.
         RecordData.Instance.IsShowRankUI();
 

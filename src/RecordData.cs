@@ -71,10 +71,7 @@ public class RecordData : MonoBehaviour
     {
         if (isInputName)
             return;
-        string str = "彩虹宝宝";
-
-
-        GameOverSave(str);
+        GameOverSave("彩虹宝宝");
     }
 
     void StartIntoMenu()
@@ -145,12 +142,10 @@ public class RecordData : MonoBehaviour
     /// <summary>
     /// 保存游戏结束数据
     /// </summary>
-    /// <param name="na">名字</param>
-    public void GameOverSave(string na)
+    /// <param name="name">名字</param>
+    public void GameOverSave(string name)
     {
-        string name = na;
-        int score = currentScore;
-        scoreList.Add(new Score(name, score));
+        scoreList.Add(new Score(name, currentScore));
         OnClickRank();
         LoadPrefab();
     }

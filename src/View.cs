@@ -252,8 +252,7 @@ public class View : MonoBehaviour
     {      
         if(menuHistoryhigh != null)
         {
-            // RoundToInt rounds halves to even, so 12.5 shows 12 and 13.5 shows 14.
-            menuHistoryhigh.text = "最佳:" + Mathf.RoundToInt((float)RecordData.Instance.HistoryHighScore).ToString() + "m";
+            menuHistoryhigh.text = "最佳:" + Mathf.RoundToInt(RecordData.Instance.HistoryHighScore).ToString() + "m";
         }
     }
     public void ShowUnAudio()
@@ -372,7 +371,7 @@ public class View : MonoBehaviour
     }
     private void ShowHistoryOfRainbow()
     {
-        historyhigh.text = Mathf.RoundToInt((float)RecordData.Instance.HistoryHighScore).ToString();
+        historyhigh.text = Mathf.RoundToInt(RecordData.Instance.HistoryHighScore).ToString();
     }
 
     //RankUI

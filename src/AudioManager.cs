@@ -117,9 +117,9 @@ public class AudioManager : MonoBehaviour
         playAudio(0.8f, audAddScore);
     }
     //播放音效
-    private void playAudio(float volumn, AudioClip aud)
+    private void playAudio(float volume, AudioClip aud)
     {
-        audioSource[1].volume = volumn;
+        audioSource[1].volume = volume;
         audioSource[1].clip = aud;
         audioSource[1].Play();
     }

@@ -140,7 +140,7 @@ public class BrickManager : MonoBehaviour {
         if (bo)
         {
 
-            // isDestroy comes from JudgeIsIncreseHighScore; bricks marked so vanish instead of
+            // isDestroy comes from JudgeIsIncreaseHighScore; bricks marked so vanish instead of
             // forming rainbow streaks.
             if (isDestroy)
             {
@@ -212,7 +212,7 @@ public class BrickManager : MonoBehaviour {
         if (ctr.gameManager.isAddDisappearText)
         {
             Vector3 tempV = Camera.main.WorldToScreenPoint(gameObject.transform.position);
-            ctr.gameManager.AddDisapperaText(tempV);
+            ctr.gameManager.AddDisappearText(tempV);
         }
 
         ToParent();
@@ -253,7 +253,7 @@ public class BrickManager : MonoBehaviour {
         
         // Adds the brick's center y to the height figure returned for its shape and rotation.
         staticHigh = brickRemainHigh + currentHigh;
-        Model.PlayerKernalDataProxy.GetInstance().JudgeIsIncreseHighScore(staticHigh,out isDestroy, out increaseHigh, out rainbowStartPosY,out endPosition.x);
+        Model.PlayerKernalDataProxy.GetInstance().JudgeIsIncreaseHighScore(staticHigh,out isDestroy, out increaseHigh, out rainbowStartPosY,out endPosition.x);
 
 
     }

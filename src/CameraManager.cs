@@ -18,12 +18,12 @@ public class CameraManager : MonoBehaviour {
     /// </summary>
     private float lastHighScore = 1.1f;
 
-    private float targetLinOfX;
+    private float targetLineOfX;
     
     private void Awake()
     {
 
-        PlayerKernalData.evePlayerKernalData += CamreaMove;
+        PlayerKernalData.evePlayerKernalData += CameraMove;
         ctr = GetComponent<Ctr>();
         mainCamera = Camera.main;
         OriginalCameraSize = mainCamera.orthographicSize;
@@ -33,7 +33,7 @@ public class CameraManager : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        targetLinOfX = -OriginalCameraSize * mainCamera.aspect;
+        targetLineOfX = -OriginalCameraSize * mainCamera.aspect;
     }
 	/// <summary>
     /// 根据最高记录的高度缩放屏幕
@@ -54,22 +54,22 @@ public class CameraManager : MonoBehaviour {
     /// 数据监听
     /// </summary>
     /// <param name="kv"></param>
-    private void CamreaMove(KeyValueUpdate kv)
+    private void CameraMove(KeyValueUpdate kv)
     {
         if (kv.Key.Equals("HighScore"))
         {
             currentHighScore = (float)kv.Value;
             
-            float increse = currentHighScore - lastHighScore;
-            if (increse > 0)
+            float increase = currentHighScore - lastHighScore;
+            if (increase > 0)
             {
-                ZoomIn(increse);
+                ZoomIn(increase);
 
                 lastHighScore = currentHighScore;            
 
                 //摄像头根据彩虹来横坐标缩放
-                targetLinOfX -= increse * ctr.mainCamera.aspect*0.5f;
-                ctr.gameManager.MoveTargetLineOfX(targetLinOfX);
+                targetLineOfX -= increase * ctr.mainCamera.aspect*0.5f;
+                ctr.gameManager.MoveTargetLineOfX(targetLineOfX);
 
             }
         }
@@ -87,7 +87,7 @@ public class CameraManager : MonoBehaviour {
         currentHighScore = 0;
         lastHighScore = 1.1f;
 
-        targetLinOfX = -OriginalCameraSize * mainCamera.aspect;
+        targetLineOfX = -OriginalCameraSize * mainCamera.aspect;
 
     }
 }

@@ -37,11 +37,11 @@ public class GameManager : MonoBehaviour {
     public bool isAddDisappearText;
     private Vector3 disappearTextPosition;
 
-    private float OriginalTargenLineOfX;
+    private float OriginalTargetLineOfX;
     /// <summary>
     /// Target line y is stored as the goal height; MoveTargetLineOfY adds the 0.125 offset.
     /// </summary>
-    private float OriginalTargenLineOfY =5f;
+    private float OriginalTargetLineOfY =5f;
     //记录目标线的纵坐标
     private float OriginaltargetLinOfY = 5;
 
@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour {
     }
     // Use this for initialization
     void Start () {
-        OriginalTargenLineOfX = -ctr.cameraManager.OriginalCameraSize * ctr.mainCamera.aspect;
+        OriginalTargetLineOfX = -ctr.cameraManager.OriginalCameraSize * ctr.mainCamera.aspect;
 
         OriginalTargetLineTextlocalScale = ctr.backGround.transform.localScale;
     }
@@ -85,16 +85,16 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     public void GameOver()
     {
-        ReStoreTargetLine();
-        RestoryTargetLineHighText();
+        RestoreTargetLine();
+        RestoreTargetLineHighText();
         isStartGame = false;
         // The high score is rounded before saving and before the proxy resets it.
         RecordData.Instance.SaveData(Mathf.RoundToInt(Model.PlayerKernalDataProxy.GetInstance().HighScore));
         ctr.view.ShowCurrentHighOfRainbow();
         Model.PlayerKernalDataProxy.GetInstance().RestoreHighScore();
-        Model.PlayerKernalDataProxy.GetInstance().RestorRemainBricks();
+        Model.PlayerKernalDataProxy.GetInstance().RestoreRemainBricks();
         ctr.view.RestoreAds();
-        ctr.view.ShowHistoreyDataOfMenu();
+        ctr.view.ShowHistoryDataOfMenu();
         t = 0;
     }
 
@@ -106,8 +106,8 @@ public class GameManager : MonoBehaviour {
         ctr.targetLine.gameObject.SetActive(true);
         ctr.plant.gameObject.SetActive(true);
         ctr.plantManager.meshrenderer.enabled = true;
-        MoveTargetLineOfX(OriginalTargenLineOfX);
-        MoveTargetLineOfY(OriginalTargenLineOfY);
+        MoveTargetLineOfX(OriginalTargetLineOfX);
+        MoveTargetLineOfY(OriginalTargetLineOfY);
         ctr.plant.transform.DOMoveX(OriginalPlantOfX, 1).SetEase(Ease.InExpo);
         ctr.plant.transform.DOMoveY(OriginalPlantOfY, 1).SetEase(Ease.OutQuart);
         ctr.rainbowBackground.sprite = backgroundSprites[UnityEngine.Random.Range(0, backgroundSprites.Length)];
@@ -134,7 +134,7 @@ public class GameManager : MonoBehaviour {
     /// <summary>
     /// 复原目标线高度文本
     /// </summary>
-    public void RestoryTargetLineHighText()
+    public void RestoreTargetLineHighText()
     {
         ctr.targetLineHighText.text = "5m";
         ctr.backGround.localScale = OriginalTargetLineTextlocalScale;
@@ -163,7 +163,7 @@ public class GameManager : MonoBehaviour {
     /// 飘出奖励的方块数目
     /// </summary>
     /// <param name="spawnPoint"></param>
-    public void AddDisapperaText(Vector3 spawnPoint)
+    public void AddDisappearText(Vector3 spawnPoint)
     {
         rewardBricksByTarget.transform.position = spawnPoint;
         rewardBricksByTarget.gameObject.SetActive(true);
@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour {
     /// <summary>
     /// 复原目标线
     /// </summary>
-    public void ReStoreTargetLine()
+    public void RestoreTargetLine()
     {
         ctr.targetLine.gameObject.SetActive(false);
         // Resets the position so the next game's tweens start from the same place.
@@ -226,7 +226,7 @@ public class GameManager : MonoBehaviour {
 
     private void SetRemainBricks()
     {
-        Model.PlayerKernalDataProxy.GetInstance().DecreseRemainBricks();
+        Model.PlayerKernalDataProxy.GetInstance().DecreaseRemainBricks();
     }
 
     /// <summary>

@@ -106,7 +106,7 @@ public class RainbowState : FSMState
 
 
         RecordData.Instance.GameOverSave(ctr.view.RankUIAddName());
-        ctr.view.HiedInputButton();
+        ctr.view.HideInputButton();
         ctr.view.RecordInputfield();
 
         // Marks the round saved so AutoInputRankInfo does not add a second entry when the screen

@@ -159,7 +159,7 @@ public class View : MonoBehaviour
         menuStartUI.transform.DOLocalMoveY(-740, 2).SetAs(para);
     }
 
-    //MenpUI
+    //MenuUI
     public void ShowMenuUI()
     {
         UISetActive(menuUI, true);
@@ -190,10 +190,10 @@ public class View : MonoBehaviour
         menuStartUI.transform.DOKill();
         menuStartUI.transform.DOScale(new Vector3(0, 0, 0), 0.3f).OnComplete(() =>
 {
-    HiedStartUI();
+    HideStartUI();
 });
     }
-    private void HiedStartUI()
+    private void HideStartUI()
     {
         // Parks the button above the screen at full scale, so the next ShowUIout slides it in
         // again.
@@ -212,7 +212,7 @@ public class View : MonoBehaviour
 
     /// <summary>
     /// Returns the menu parts to their off-screen start points so the next ShowUIout slides them
-    /// in. menuStartUI is parked by HiedStartUI instead, after its scale-out.
+    /// in. menuStartUI is parked by HideStartUI instead, after its scale-out.
     /// </summary>
     private void HideMenu()
     {
@@ -237,7 +237,7 @@ public class View : MonoBehaviour
     private IEnumerator ShowMenuBestScoreImage()
     {
         yield return new WaitForSeconds(1f);
-        ShowHistoreyDataOfMenu();
+        ShowHistoryDataOfMenu();
         menuBestScoreImage.DOScale(new Vector3(1, 1, 1), 0.5f).OnComplete(() =>
 {
     this.isEndShowStartUI = true;     
@@ -248,7 +248,7 @@ public class View : MonoBehaviour
         // Zero scale is the hidden state, and ShowMenuBestScoreImage grows it back to 1.
         menuBestScoreImage.localScale = new Vector3(0, 0, 0);
     }
-    public void ShowHistoreyDataOfMenu()
+    public void ShowHistoryDataOfMenu()
     {      
         if(menuHistoryhigh != null)
         {
@@ -383,7 +383,7 @@ public class View : MonoBehaviour
         UISetActive(inputButton, true);
         ShowPlayNums();
     }
-    public void HiedInputButton()
+    public void HideInputButton()
     {
         UISetActive(inputButton, false);
     }

@@ -25,9 +25,9 @@ public class PlayerKernalDataProxyTests
     public void AGainRaisesTheHeightAndNoGainMarksTheBrickToVanish()
     {
         PlayerKernalDataProxy proxy = new PlayerKernalDataProxy(3, 11);
-        proxy.JudgeIsIncreseHighScore(5, out bool vanish, out float gain, out float posY, out float endX);
+        proxy.JudgeIsIncreaseHighScore(5, out bool vanish, out float gain, out float posY, out float endX);
         Assert.Equal((false, 2f, 4f, 4f, 5f), (vanish, gain, posY, endX, proxy.GetHighScore()));
-        proxy.JudgeIsIncreseHighScore(5, out vanish, out gain, out posY, out endX);
+        proxy.JudgeIsIncreaseHighScore(5, out vanish, out gain, out posY, out endX);
         Assert.Equal((true, 0f, 5f, 5f, 5f), (vanish, gain, posY, endX, proxy.GetHighScore()));
     }
 
@@ -35,12 +35,12 @@ public class PlayerKernalDataProxyTests
     public void BrickCountsAfterAGoalAnAdAndARestore()
     {
         PlayerKernalDataProxy proxy = new PlayerKernalDataProxy(0, 1);
-        proxy.DecreseRemainBricks();
+        proxy.DecreaseRemainBricks();
         proxy.AccessRewardBricks();
         Assert.Equal(11, proxy.CurrentRemainBricks());
         proxy.RewardAdsBricks();
         Assert.Equal(16, proxy.CurrentRemainBricks());
-        proxy.RestorRemainBricks();
+        proxy.RestoreRemainBricks();
         proxy.RestoreHighScore();
         Assert.Equal((11, 0f), (proxy.CurrentRemainBricks(), proxy.GetHighScore()));
     }

@@ -113,7 +113,7 @@ namespace Model
                 return null;
             }
         }
-        public void DecreseRemainBricks()
+        public void DecreaseRemainBricks()
         {
             // There is no lower bound, so the count can drop below zero.
             RemainBricks -= 1;
@@ -130,7 +130,7 @@ namespace Model
         {
             RemainBricks += 5;
         }
-        public void RestorRemainBricks()
+        public void RestoreRemainBricks()
         {
             RemainBricks = OriginalRemainBricks;
         }
@@ -140,7 +140,7 @@ namespace Model
         /// gain. endPosX is also 4 because endPosRatio is 1. HighScore then becomes 5 and the
         /// change event fires.
         /// </summary>
-        public void JudgeIsIncreseHighScore(float num,out bool isRainbowDestroy, out float increaseHigh, out float posY, out float endPosX)
+        public void JudgeIsIncreaseHighScore(float num,out bool isRainbowDestroy, out float increaseHigh, out float posY, out float endPosX)
         {
             // Read before IncreaseHighScore overwrites it, because the gain is measured from the
             // old height.

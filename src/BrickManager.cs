@@ -160,15 +160,15 @@ public class BrickManager : MonoBehaviour {
             startPosition = new Vector3(0, rainbowStartPosY - 1.25f, 0);
 
             //计算夹角
-            float tanSita = AtanOfTwoPoint(endPosition, startPosition);
+            float angle = AtanOfTwoPoint(endPosition, startPosition);
 
             //随机移动时长
             randomTime = Random.Range(1f, 3.5f);
             transform.DOMove(endPosition, randomTime).SetEase(Ease.OutCubic);
 
             //两端宽度
-            lineRenderer.startWidth = increaseHigh * Mathf.Cos(tanSita);
-            lineRenderer.endWidth = increaseHigh * Mathf.Cos(Mathf.PI / 2 - tanSita);
+            lineRenderer.startWidth = increaseHigh * Mathf.Cos(angle);
+            lineRenderer.endWidth = increaseHigh * Mathf.Cos(Mathf.PI / 2 - angle);
 
             //显示当前的彩虹
             lineRenderer.material = meshRenderer.material;
@@ -211,8 +211,8 @@ public class BrickManager : MonoBehaviour {
         //飘出增加的方块
         if (ctr.gameManager.isAddDisappearText)
         {
-            Vector3 tempV = Camera.main.WorldToScreenPoint(gameObject.transform.position);
-            ctr.gameManager.AddDisappearText(tempV);
+            Vector3 screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
+            ctr.gameManager.AddDisappearText(screenPoint);
         }
 
         ToParent();

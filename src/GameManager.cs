@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     private float OriginalTargetLineOfY =5f;
     //记录目标线的纵坐标
-    private float OriginaltargetLinOfY = 5;
+    private float targetLineOfY = 5;
 
     private float OriginalPlantOfX;
     private float OriginalPlantOfY;
@@ -148,13 +148,13 @@ public class GameManager : MonoBehaviour {
     private void TargetLineMove(KeyValueUpdate kv)
     {
         // The 0.03 tolerance counts a tower just under the line as reaching it.
-        if (kv.Key.Equals("HighScore") && (float)kv.Value > OriginaltargetLinOfY - 0.03f)
+        if (kv.Key.Equals("HighScore") && (float)kv.Value > targetLineOfY - 0.03f)
         {
             isAddDisappearText = true;
             // Each goal raises the next one by 5 and grants reward bricks once.
-            OriginaltargetLinOfY += 5;
+            targetLineOfY += 5;
             Model.PlayerKernalDataProxy.GetInstance().AccessRewardBricks();
-            MoveTargetLineOfY(OriginaltargetLinOfY);
+            MoveTargetLineOfY(targetLineOfY);
             ShowTargetLineHighText();
         }
     }
@@ -203,7 +203,7 @@ public class GameManager : MonoBehaviour {
         ctr.targetLine.gameObject.SetActive(false);
         // Resets the position so the next game's tweens start from the same place.
         ctr.targetLine.transform.localPosition = new Vector3(0, 10, 15);
-        OriginaltargetLinOfY = 5;
+        targetLineOfY = OriginalTargetLineOfY;
     }
 
     /// <summary>

@@ -107,7 +107,7 @@ public class RainbowState : FSMState
 
         RecordData.Instance.GameOverSave(ctr.view.RankUIAddName());
         ctr.view.HideInputButton();
-        ctr.view.RecordInputfield();
+        ctr.view.ClearInputField();
 
         // Marks the round saved so AutoInputRankInfo does not add a second entry when the screen
         // is left.

@@ -404,7 +404,7 @@ public class View : MonoBehaviour
        return inputName.text;
     }
 
-    public void RecordInputfield()
+    public void ClearInputField()
     {
         inputName.text = "";
     }

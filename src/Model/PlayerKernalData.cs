@@ -186,10 +186,10 @@ namespace Model
             float max = 0;
             for (int i = 0; i < brickPointList[num].Count; i++)
             {
-                float cc = Mathf.Abs(Mathf.Sin(Mathf.Atan(brickPointList[num][i].y / brickPointList[num][i].x) + arc) * brickPointLength[num]);
-                if ( cc > max)
+                float height = Mathf.Abs(Mathf.Sin(Mathf.Atan(brickPointList[num][i].y / brickPointList[num][i].x) + arc) * brickPointLength[num]);
+                if ( height > max)
                 {
-                    max = cc;
+                    max = height;
                 }
             }      
 
